@@ -178,6 +178,7 @@ public class move : MonoBehaviour
     {
         Move();
         Turn();
+        AnimateWheels();
     }
 
     private void GetInputs(){

@@ -32,6 +32,19 @@ public class GameTests
     }
 
     [Fact]
+    public void WheelModelsFollowTheirColliders()
+    {
+        Load();
+        foreach (var w in wheels)
+        {
+            w.collider.transform.position = new Vector3(1, 2, 3);
+            w.collider.transform.rotation = new Quaternion { y = 0.7f, w = 0.7f };
+        }
+        Frame("0 0 0");
+        Assert.All(wheels, w => Assert.Equal((w.collider.transform.position, w.collider.transform.rotation), (w.model.transform.position, w.model.transform.rotation)));
+    }
+
+    [Fact]
     public void TimerCountsFrames()
     {
         Load();
