@@ -112,6 +112,7 @@ public class move : MonoBehaviour
         freq[ind % 10] = speedPerSec;
         ind++;
 
+        accum=0;
         for(int i=0;i<10;i++){
             accum+=freq[i];
         }

@@ -44,6 +44,18 @@ public class GameTests
         Assert.All(wheels, w => Assert.Equal((w.collider.transform.position, w.collider.transform.rotation), (w.model.transform.position, w.model.transform.rotation)));
     }
 
+    [Theory]
+    [InlineData(14, 30, "slow")]
+    [InlineData(79, 30, "midrange")]
+    [InlineData(100, 21, "midrange")]
+    [InlineData(100, 22, "fast")]
+    public void EngineSoundPlaysOneClipByAverageSpeed(int speed, int frames, string clip)
+    {
+        Load();
+        Frames(frames, $"0 0 {speed}");
+        Assert.Equal(clip, Clip());
+    }
+
     [Fact]
     public void TimerCountsFrames()
     {
