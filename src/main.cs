@@ -37,7 +37,7 @@ public class move : MonoBehaviour
     [SerializeField]
     private float maxAcceleration = 500f;
     [SerializeField]
-    private float turnSensitivity = 20f;
+    private float turnSensitivity = 1f;
     [SerializeField]
     private float maxSteerAngle = 80f;
     private Rigidbody _rb;
@@ -198,7 +198,7 @@ public class move : MonoBehaviour
     private void Turn(){
         foreach(var wheel in wheels){
             if(wheel.axel == Axel.Front){
-                // inputX lies in -1 to 1, so the target angle reaches ±1600 with the default
+                // inputX lies in -1 to 1, so the target angle reaches ±80 with the default
                 // fields.
                 var _steerAngle = inputX * turnSensitivity * maxSteerAngle;
                 // Each call moves the steer angle 70% of the way toward the target, which smooths

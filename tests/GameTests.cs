@@ -24,11 +24,11 @@ public class GameTests
     public void DriveSetsTorqueOnAllWheelsAndSteersFrontWheelsSeventyPercentEachFrame()
     {
         Load();
-        Frame("1 0.5 0");
+        Frame("1 1 0");
         Assert.All(wheels, w => Assert.Equal(40000, w.collider.motorTorque, 0.1));
-        Assert.Equal(new[] { 560f, 560f, 0f, 0f }, wheels.ConvertAll(w => w.collider.steerAngle));
-        Frame("1 0.5 0");
-        Assert.Equal(728, wheels[0].collider.steerAngle, 0.01);
+        Assert.Equal(new[] { 56f, 56f, 0f, 0f }, wheels.ConvertAll(w => w.collider.steerAngle));
+        Frame("1 1 0");
+        Assert.Equal(72.8, wheels[0].collider.steerAngle, 0.01);
     }
 
     [Fact]
