@@ -17,7 +17,6 @@ public class cameracontroller : MonoBehaviour
             Vector3 desiredPos = target.position + vec;
             // With smooth at 0.125 the camera closes one eighth of the remaining gap each frame,
             // so an 8-unit lag becomes 7.
-            Vector3 smoothpos = Vector3.Lerp(transform.position, desiredPos, smooth);
-            transform.position = smoothpos;
+            transform.position = Vector3.Lerp(transform.position, desiredPos, smooth);
     }
 }

@@ -159,10 +159,9 @@ public class move : MonoBehaviour
 
 
 
-        string txn = txt.GetComponent<Text>().text;
         // The timer adds one per rendered frame, not per second, and stops once c is zero.
         val+=c;
-        txt.GetComponent<Text>().text = "time:"+val.ToString();
+        txt.text = "time:"+val.ToString();
 
         
 
