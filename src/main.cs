@@ -56,12 +56,12 @@ public class move : MonoBehaviour
 
     public Rigidbody rb;
 
-    private float[] freq = new float[30];
+    private float[] speeds = new float[30];
 
     float accum = 0;
-    int c = 1;
+    int tickStep = 1;
 
-    int val;
+    int ticks;
 
     
 
@@ -83,7 +83,7 @@ public class move : MonoBehaviour
         
 
         for(int i = 0; i < 30; i++){
-            freq[i] = 0;
+            speeds[i] = 0;
         }
 
 
@@ -109,12 +109,12 @@ public class move : MonoBehaviour
         }
 
         // averaging the recent speed samples
-        freq[ind % 10] = speedPerSec;
+        speeds[ind % 10] = speedPerSec;
         ind++;
 
         accum=0;
         for(int i=0;i<10;i++){
-            accum+=freq[i];
+            accum+=speeds[i];
         }
         // The ten most recent slots are divided by 10, so the value stays low until ten samples
         // exist.
@@ -145,7 +145,7 @@ public class move : MonoBehaviour
             }
         }
         // The fast clip waits until more than 20 timer ticks have passed.
-        if(accum>80 && val > 20){
+        if(accum>80 && ticks > 20){
             if(slow.isPlaying){
                 slow.Stop();
             }
@@ -159,9 +159,9 @@ public class move : MonoBehaviour
 
 
 
-        // The timer adds one per rendered frame, not per second, and stops once c is zero.
-        val+=c;
-        txt.text = "time:"+val.ToString();
+        // The timer adds one per rendered frame, not per second, and stops once tickStep is zero.
+        ticks+=tickStep;
+        txt.text = "time:"+ticks.ToString();
 
         
 
@@ -169,7 +169,7 @@ public class move : MonoBehaviour
     private void OnCollisionEnter(Collision collision){
         if(collision.gameObject.tag == "finish"){
             // Zeroing the increment freezes the displayed time at the finish.
-            c=0;
+            tickStep=0;
             bt1.gameObject.SetActive(true);
             bt2.gameObject.SetActive(true);
         }
