@@ -82,7 +82,7 @@ public class move : MonoBehaviour
         
         
 
-        for(int i = 0; i < 30; i++){
+        for(int i = 0; i < speeds.Length; i++){
             speeds[i] = 0;
         }
 
